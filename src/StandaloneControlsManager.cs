@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class StandaloneControlsManager : MonoBehaviour
+{
+	public virtual void Main()
+	{
+	}
+
+}

@@ -1,0 +1,10 @@
+using System;
+using Boo.Lang.Runtime;
+
+[System.Serializable]
+public class XboxOneNoProfilMenu : UnityEngine.MonoBehaviour
+{
+    public new virtual void Main()
+    {
+    }
+}
