@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using UnityScript.Lang;
 using Boo.Lang;
 
 [System.Serializable] // Permet de modifier l'exécution des scripts directement depuis l'éditeur d'Unity

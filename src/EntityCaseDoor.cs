@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections;
-using UnityScript.Lang;
 using Boo.Lang;
 
 [System.Serializable] // Permet de modifier l'exécution des scripts directement depuis l'éditeur d'Unity

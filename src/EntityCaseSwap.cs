@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections;
 using Boo.Lang;
-using UnityScript.Lang;
 
 [System.Serializable] // Permet de modifier l'exécution des scripts directement depuis l'éditeur d'Unity
 public class EntityCaseSwap : EntityCase {

@@ -331,8 +331,6 @@ public class LevelsManager : MonoBehaviour{
                     else if (raison == 10) nameAchiv = "EPISODE_10_COMPLETED";
                     steamWorksManager.SendMessage("UnlockAchievement", nameAchiv);
                 }
-                else
-                    return 0;
 			}
 		}
 		return nextGroup;

@@ -18,34 +18,34 @@ public class OptionsDesktopMenu : MenuType {
 
 
 
-	private Text returnMenuButton;
+	private GuiText returnMenuButton;
 
 
 
 
-	private Text chooseControlerText;
-	private Button chooseControlerButton;
+	private GuiText chooseControlerText;
+	private GuiButton chooseControlerButton;
 
-	private Text deleteSaveText;
-	private Button deleteSaveButton;
+	private GuiText deleteSaveText;
+	private GuiButton deleteSaveButton;
 
-	private Button deleteSaveYesButton;
-	private Button deleteSaveNoButton;
+	private GuiButton deleteSaveYesButton;
+	private GuiButton deleteSaveNoButton;
 
-	private Text musicText;
-	private Text musicVolumeText;
-	private Button plusMusicButton;
-	private Button moinsMusicButton;
+	private GuiText musicText;
+	private GuiText musicVolumeText;
+	private GuiButton plusMusicButton;
+	private GuiButton moinsMusicButton;
 
-	private Text soundText;
-	private Text soundVolumeText;
-	private Button plusSoundButton;
-	private Button moinsSoundButton;
+	private GuiText soundText;
+	private GuiText soundVolumeText;
+	private GuiButton plusSoundButton;
+	private GuiButton moinsSoundButton;
 
-	private Text windowedModeTitleText;
-	private Text windowedModeText;
-	private Button windowedModePlusButton;
-	private Button windowedModeMoinsButton;
+	private GuiText windowedModeTitleText;
+	private GuiText windowedModeText;
+	private GuiButton windowedModePlusButton;
+	private GuiButton windowedModeMoinsButton;
 
 
 
@@ -188,77 +188,77 @@ public class OptionsDesktopMenu : MenuType {
 
 
 
-		returnMenuButton = gameObject.AddComponent("Text") as Text;
+		returnMenuButton = gameObject.AddComponent("GuiText") as GuiText;
 		returnMenuButton.init(new Vector3(0.5f,0.1f,0.1f),"Back",Color.black,Screen.height/16).hide().setClikable(optionsDesktopMenuReturnMenuButton);
 
 
 		
 		
 		
-		chooseControlerText = gameObject.AddComponent("Text") as Text;
+		chooseControlerText = gameObject.AddComponent("GuiText") as GuiText;
 		chooseControlerText.init(new Vector3(0.05f,0.25f,0.1f),"Controler : ",Color.black,Screen.height/16).setAlignment(TextAlignment.Left).setAnchor(TextAnchor.MiddleLeft).hide();
 		
-		chooseControlerButton = gameObject.AddComponent("Button") as Button;
+		chooseControlerButton = gameObject.AddComponent("GuiButton") as GuiButton;
 		chooseControlerButton.init(new Vector3(0.95f,0.25f,0),"Choose",Color.white,Screen.height/16,"Textures/Interface/button_blue",new Rect(-Screen.height/1.5f,-Screen.height/16,Screen.height/1.5f,Screen.height/8)).setPixelOffset(new Vector2(-Screen.height/3,Screen.height/128)).hide().setClikable(optionsDesktopMenuChooseControlerButton);
 
 
 
 
-		deleteSaveText = gameObject.AddComponent("Text") as Text;
+		deleteSaveText = gameObject.AddComponent("GuiText") as GuiText;
 		deleteSaveText.init(new Vector3(0.05f,0.55f,0.1f),"Clear progress : ",Color.black,Screen.height/16).setAlignment(TextAlignment.Left).setAnchor(TextAnchor.MiddleLeft).hide();
 		
-		deleteSaveButton = gameObject.AddComponent("Button") as Button;
+		deleteSaveButton = gameObject.AddComponent("GuiButton") as GuiButton;
 		deleteSaveButton.init(new Vector3(0.95f,0.55f,0),"Clear",Color.white,Screen.height/16,"Textures/Interface/button_blue",new Rect(-Screen.height/1.5f,-Screen.height/16,Screen.height/1.5f,Screen.height/8)).setPixelOffset(new Vector2(-Screen.height/3,Screen.height/128)).hide().setClikable(optionsDesktopMenuDeleteSaveButton);
 		
-		deleteSaveNoButton = gameObject.AddComponent("Button") as Button;
+		deleteSaveNoButton = gameObject.AddComponent("GuiButton") as GuiButton;
 		deleteSaveNoButton.init(new Vector3(0.95f,0.55f,0),"No",Color.white,Screen.height/16,"Textures/Interface/button_purple",new Rect(-Screen.height/3.25f,-Screen.height/16,Screen.height/3.25f,Screen.height/8)).setPixelOffset(new Vector2(-Screen.height/6.5f,Screen.height/128)).hide().setClikable(optionsDesktopMenuDeleteSaveNoButton);
 		
-		deleteSaveYesButton = gameObject.AddComponent("Button") as Button;
+		deleteSaveYesButton = gameObject.AddComponent("GuiButton") as GuiButton;
 		deleteSaveYesButton.init(new Vector3(0.95f-Screen.height/(1.0f*Screen.width)/1.5f,0.55f,0),"Yes",Color.white,Screen.height/16,"Textures/Interface/button_green",new Rect(0,-Screen.height/16,Screen.height/3.25f,Screen.height/8)).setPixelOffset(new Vector2(Screen.height/6.5f,Screen.height/128)).hide().setClikable(optionsDesktopMenuDeleteSaveYesButton);
 
 
 
 
-		musicText = gameObject.AddComponent("Text") as Text;
+		musicText = gameObject.AddComponent("GuiText") as GuiText;
 		musicText.init(new Vector3(0.05f,0.85f,0.1f),"Music Volume : ",Color.black,Screen.height/16).setAlignment(TextAlignment.Left).setAnchor(TextAnchor.MiddleLeft).hide();
 		
-		musicVolumeText = gameObject.AddComponent("Text") as Text;
+		musicVolumeText = gameObject.AddComponent("GuiText") as GuiText;
 		musicVolumeText.init(new Vector3(0.95f-Screen.height/(3.0f*Screen.width),0.8f,0.1f),MusicManager.DefaultMusicManager().getActivateMusic().ToString(),Color.black,Screen.height/16).hide();
 		
-		moinsMusicButton = gameObject.AddComponent("Button") as Button;
+		moinsMusicButton = gameObject.AddComponent("GuiButton") as GuiButton;
 		moinsMusicButton.init(new Vector3(0.95f-Screen.height/(1.0f*Screen.width)/1.5f,0.85f,0),"<",Color.white,Screen.height/10,"Textures/Interface/button_blue",new Rect(0,-Screen.height/16,Screen.height/8,Screen.height/8)).setPixelOffset(new Vector2(Screen.height/16,Screen.height/64)).hide().setClikable(optionsDesktopMenuMoinsMusicButton);
 		
-		plusMusicButton = gameObject.AddComponent("Button") as Button;
+		plusMusicButton = gameObject.AddComponent("GuiButton") as GuiButton;
 		plusMusicButton.init(new Vector3(0.95f,0.85f,0),">",Color.white,Screen.height/10,"Textures/Interface/button_blue",new Rect(-Screen.height/8,-Screen.height/16,Screen.height/8,Screen.height/8)).setPixelOffset(new Vector2(-Screen.height/16,Screen.height/64)).hide().setClikable(optionsDesktopMenuPlusMusicButton);
 
 
 
 
-		soundText = gameObject.AddComponent("Text") as Text;
+		soundText = gameObject.AddComponent("GuiText") as GuiText;
 		soundText.init(new Vector3(0.05f,0.7f,0.1f),"Sound Volume  : ",Color.black,Screen.height/16).setAlignment(TextAlignment.Left).setAnchor(TextAnchor.MiddleLeft).hide();
 		
-		soundVolumeText = gameObject.AddComponent("Text") as Text;
+		soundVolumeText = gameObject.AddComponent("GuiText") as GuiText;
 		soundVolumeText.init(new Vector3(0.95f-Screen.height/(3.0f*Screen.width),0.7f,0.1f),MusicManager.DefaultMusicManager().getActivateSound().ToString(),Color.black,Screen.height/16).hide();
 		
-		moinsSoundButton = gameObject.AddComponent("Button") as Button;
+		moinsSoundButton = gameObject.AddComponent("GuiButton") as GuiButton;
 		moinsSoundButton.init(new Vector3(0.95f-Screen.height/(1.0f*Screen.width)/1.5f,0.7f,0),"<",Color.white,Screen.height/10,"Textures/Interface/button_blue",new Rect(0,-Screen.height/16,Screen.height/8,Screen.height/8)).setPixelOffset(new Vector2(Screen.height/16,Screen.height/64)).hide().setClikable(optionsDesktopMenuMoinsSoundButton);
 		
-		plusSoundButton = gameObject.AddComponent("Button") as Button;
+		plusSoundButton = gameObject.AddComponent("GuiButton") as GuiButton;
 		plusSoundButton.init(new Vector3(0.95f,0.7f,0),">",Color.white,Screen.height/10,"Textures/Interface/button_blue",new Rect(-Screen.height/8,-Screen.height/16,Screen.height/8,Screen.height/8)).setPixelOffset(new Vector2(-Screen.height/16,Screen.height/64)).hide().setClikable(optionsDesktopMenuPlusSoundButton);
 
 
 
 
-		windowedModeTitleText = gameObject.AddComponent("Text") as Text;
+		windowedModeTitleText = gameObject.AddComponent("GuiText") as GuiText;
 		windowedModeTitleText.init(new Vector3(0.05f,0.4f,0.1f),"Screen Mode  : ",Color.black,Screen.height/16).setAlignment(TextAlignment.Left).setAnchor(TextAnchor.MiddleLeft).hide();
 		
-		windowedModeText = gameObject.AddComponent("Text") as Text;
+		windowedModeText = gameObject.AddComponent("GuiText") as GuiText;
 		windowedModeText.init(new Vector3(0.95f-Screen.height/(3.0f*Screen.width),0.4f,0.1f),screenModes[screenMode].ToString(),Color.black,Screen.height/16).hide();
 		
-		windowedModeMoinsButton = gameObject.AddComponent("Button") as Button;
+		windowedModeMoinsButton = gameObject.AddComponent("GuiButton") as GuiButton;
 		windowedModeMoinsButton.init(new Vector3(0.95f-Screen.height/(1.0f*Screen.width)/1.5f,0.4f,0),"<",Color.white,Screen.height/10,"Textures/Interface/button_blue",new Rect(0,-Screen.height/16,Screen.height/8,Screen.height/8)).setPixelOffset(new Vector2(Screen.height/16,Screen.height/64)).hide().setClikable(optionsDesktopMenuWindowedModeMoinsButton);
 		
-		windowedModePlusButton = gameObject.AddComponent("Button") as Button;
+		windowedModePlusButton = gameObject.AddComponent("GuiButton") as GuiButton;
 		windowedModePlusButton.init(new Vector3(0.95f,0.4f,0),">",Color.white,Screen.height/10,"Textures/Interface/button_blue",new Rect(-Screen.height/8,-Screen.height/16,Screen.height/8,Screen.height/8)).setPixelOffset(new Vector2(-Screen.height/16,Screen.height/64)).hide().setClikable(optionsDesktopMenuWindowedModePlusButton);
 	}
 

@@ -7,23 +7,23 @@ public class PausePanel : MonoBehaviour {
 	private Game game;
 	private pausePanelState statePanel;
 	
-	private Background whiteBackground;
+	private GuiBackground whiteBackground;
 	
-	private Text levelNumText;
-	private Text levelNameText;
-	private Text nbrMoveText;
-	private Text bestMoveText;
-	private Text worldBestMoveText;
-	private Button resumeButton;
-	private Button restartButton;
-	private Button menuButton;
-	private Button menuChooseLevelButton;
-	private Button helpButton;
+	private GuiText levelNumText;
+	private GuiText levelNameText;
+	private GuiText nbrMoveText;
+	private GuiText bestMoveText;
+	private GuiText worldBestMoveText;
+	private GuiButton resumeButton;
+	private GuiButton restartButton;
+	private GuiButton menuButton;
+	private GuiButton menuChooseLevelButton;
+	private GuiButton helpButton;
 	
-	private Text helpText;
-	private Text helpInfo;
-	private Button helpYesButton;
-	private Button helpNoButton;
+	private GuiText helpText;
+	private GuiText helpInfo;
+	private GuiButton helpYesButton;
+	private GuiButton helpNoButton;
 	private bool helpMenu;
 	
 	void clickPausePanelResumeButton(ArrayList _data){
@@ -64,47 +64,47 @@ public class PausePanel : MonoBehaviour {
 		
 		helpMenu = false;
 		
-		whiteBackground = this.gameObject.AddComponent("Background") as Background;
+		whiteBackground = this.gameObject.AddComponent("GuiBackground") as GuiBackground;
 		whiteBackground.init("Textures/Interface/white_background", 100).hide();
 		
-		levelNumText = this.gameObject.AddComponent("Text") as Text;
+		levelNumText = this.gameObject.AddComponent("GuiText") as GuiText;
 		levelNumText.init(new Vector3(0.295f, 0.75f, 100.1f), "Level " + LevelsManager.DefaultLevelsManager().getLevel(game.getLevelNum()).getNumGroup(), Color.black ,Screen.height/12).hide();
 		
-		levelNameText = this.gameObject.AddComponent("Text") as Text;
+		levelNameText = this.gameObject.AddComponent("GuiText") as GuiText;
 		levelNameText.init(new Vector3(0.295f, 0.65f, 100.1f),"\"" + LevelsManager.DefaultLevelsManager().getLevelName(game.getLevelNum()) + "\"", new Color32(47, 164, 231, 255), Screen.height/22).hide();
 		
-		nbrMoveText = this.gameObject.AddComponent("Text") as Text;
+		nbrMoveText = this.gameObject.AddComponent("GuiText") as GuiText;
 		nbrMoveText.init(new Vector3(0.295f, 0.425f, 100.1f), "Currently " + game.getNbrMove() + " moves", Color.black, Screen.height/12).hide();
 		
-		bestMoveText = this.gameObject.AddComponent("Text") as Text;
+		bestMoveText = this.gameObject.AddComponent("GuiText") as GuiText;
 		bestMoveText.init(new Vector3(0.295f, 0.325f, 100.1f), "Your Best Score : " + ((LevelsManager.DefaultLevelsManager().getLevel(game.getLevelNum()).getIsFinishNbrMove() == 0) ? "???" : LevelsManager.DefaultLevelsManager().getLevel(game.getLevelNum()).getIsFinishNbrMove().ToString()), new Color32(47, 164, 231, 255), Screen.height/22).hide();
 		
-		worldBestMoveText = this.gameObject.AddComponent("Text") as Text;
+		worldBestMoveText = this.gameObject.AddComponent("GuiText") as GuiText;
 		worldBestMoveText.init(new Vector3(0.295f, 0.25f, 100.1f), "Best score : " + LevelsManager.DefaultLevelsManager().getLevel(game.getLevelNum()).getIsWorldFinishNbrMove(), new Color32(47, 164, 231, 255), Screen.height/22).hide();
 		
-		resumeButton = this.gameObject.AddComponent("Button") as Button;
+		resumeButton = this.gameObject.AddComponent("GuiButton") as GuiButton;
 		resumeButton.init(new Vector3(0.75f, 0.85f, 100.1f), "Resume", Color.white, Screen.height/16, "Textures/Interface/button_blue", new Rect(-Screen.height/4, -Screen.height/16, Screen.height/2, Screen.height/8)).setPixelOffset(new Vector2(0, Screen.height/96)).hide().setClikable(new System.Action<ArrayList>(clickPausePanelResumeButton));
 		
-		restartButton = this.gameObject.AddComponent("Button") as Button;
+		restartButton = this.gameObject.AddComponent("GuiButton") as GuiButton;
 		restartButton.init(new Vector3(0.75f, 0.7f, 100.1f), "Restart", Color.white, Screen.height/16, "Textures/Interface/button_green", new Rect(-Screen.height/4, -Screen.height/16, Screen.height/2, Screen.height/8)).setPixelOffset(new Vector2(0, Screen.height/96)).hide().setClikable(new System.Action<ArrayList>(clickPausePanelRestartButton));
 		
-		helpButton = this.gameObject.AddComponent("Button") as Button;
+		helpButton = this.gameObject.AddComponent("GuiButton") as GuiButton;
 		helpButton.init(new Vector3(0.75f, 0.55f, 100.1f), "Level Solution", Color.white, Screen.height/16, "Textures/Interface/button_purple", new Rect(-Screen.height/4, -Screen.height/16, Screen.height/2, Screen.height/8)).setPixelOffset(new Vector2(0, Screen.height/96)).hide().setClikable(new System.Action<ArrayList>(clickPausePanelHelpButton));
 		
-		menuChooseLevelButton = this.gameObject.AddComponent("Button") as Button;
+		menuChooseLevelButton = this.gameObject.AddComponent("GuiButton") as GuiButton;
 		menuChooseLevelButton.init(new Vector3(0.75f, 0.3f, 100.1f), "Level Selection", Color.white, Screen.height/16, "Textures/Interface/button_orange", new Rect(-Screen.height/4, -Screen.height/16, Screen.height/2, Screen.height/8)).setPixelOffset(new Vector2(0, Screen.height/96)).hide().setClikable(new System.Action<ArrayList>(clickPausePanelMenuChooseLevelButton));
 		
-		menuButton = this.gameObject.AddComponent("Button") as Button;
+		menuButton = this.gameObject.AddComponent("GuiButton") as GuiButton;
 		menuButton.init(new Vector3(0.75f, 0.15f, 100.1f), "Menu", Color.white, Screen.height/16, "Textures/Interface/button_red", new Rect(-Screen.height/4, -Screen.height/16, Screen.height/2, Screen.height/8)).setPixelOffset(new Vector2(0, Screen.height/96)).hide().setClikable(new System.Action<ArrayList>(clickPausePanelMenuButton));
 		
 		
-		helpText = this.gameObject.AddComponent("Text") as Text;
+		helpText = this.gameObject.AddComponent("GuiText") as GuiText;
 		helpText.init(new Vector3(0.5f, 0.8f, 100.1f), LevelsManager.DefaultLevelsManager().getCubot() < GlobalVariables.costForUnlockHelp ? "You have not enough Cubots :(" : "Do you want the Solution ?", Color.black, Screen.height/10).hide();
-		helpInfo = this.gameObject.AddComponent("Text") as Text;
+		helpInfo = this.gameObject.AddComponent("GuiText") as GuiText;
 		helpInfo.init(new Vector3(0.5f, 0.675f, 100.1f), "(You have " + LevelsManager.DefaultLevelsManager().getCubot() + " Cubots, unlocking the solution costs " + GlobalVariables.costForUnlockHelp + " Cubots)", Color.black, Screen.height/20).hide();
-		helpYesButton = this.gameObject.AddComponent("Button") as Button;
+		helpYesButton = this.gameObject.AddComponent("GuiButton") as GuiButton;
 		helpYesButton.init(new Vector3(0.5f, 0.425f, 100.1f), "Yes, I give up", Color.white, Screen.height/16, "Textures/Interface/button_blue", new Rect(-Screen.height/3, -Screen.height/16, (Screen.height/1.5f), Screen.height/8)).setPixelOffset(new Vector2(0, Screen.height/128)).hide().setClikable(new System.Action<ArrayList>(clickPausePanelHelpYesButton));
-		helpNoButton = this.gameObject.AddComponent("Button") as Button;
+		helpNoButton = this.gameObject.AddComponent("GuiButton") as GuiButton;
 		helpNoButton.init(new Vector3(0.5f, 0.275f, 100.1f), LevelsManager.DefaultLevelsManager().getCubot() < GlobalVariables.costForUnlockHelp ? "Back" : "No, I'm a Genius", Color.white, Screen.height/16, "Textures/Interface/button_green", new Rect(-Screen.height/3, -Screen.height/16, (Screen.height/1.5f), Screen.height/8)).setPixelOffset(new Vector2(0, Screen.height/128)).hide().setClikable(new System.Action<ArrayList>(clickPausePanelHelpNoButton));
 	}
 	

@@ -11,8 +11,8 @@ public class QuotesCinematic : MonoBehaviour
 	
 	quotesCinematicState state;
 	
-	Text titleText;
-	Text subtitleText;
+	GuiText titleText;
+	GuiText subtitleText;
 	GuiSprite imgQuote;
 	
 	string[,] quotesArray;
@@ -66,10 +66,10 @@ public class QuotesCinematic : MonoBehaviour
 	{
 		state = quotesCinematicState.showTitle;
 	
-		titleText = gameObject.AddComponent("Text") as Text;
+		titleText = gameObject.AddComponent("GuiText") as GuiText;
 		titleText.init(new Vector3(0.5f,0.25f, 0.1f),"\""+quotesArray[quoteNumber, 0]+"\"", Color.black, Screen.height / 16).setAnchor(TextAnchor.LowerCenter).hide();
 	
-		subtitleText = gameObject.AddComponent("Text") as Text;
+		subtitleText = gameObject.AddComponent("GuiText") as GuiText;
 		subtitleText.init(new Vector3(0.9f,0.175f, 0.1f),quotesArray[quoteNumber, 1], Color.black, Screen.height / 12).setAnchor(TextAnchor.MiddleRight).hide();
 	
 		imgQuote = gameObject.AddComponent("GuiSprite") as GuiSprite;

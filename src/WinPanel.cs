@@ -11,25 +11,25 @@ public class WinPanel : MonoBehaviour
 	
 	winPanelState statePanel;
 	
-	Background whiteBackground;
-	Text levelNumText;
-	Text levelNameText;
+	GuiBackground whiteBackground;
+	GuiText levelNumText;
+	GuiText levelNameText;
 	
-	Text nbrMoveText;
-	Text bestMoveText;
-	Text worldBestMoveText;
+	GuiText nbrMoveText;
+	GuiText bestMoveText;
+	GuiText worldBestMoveText;
 
-	Button nextLevelButton;
-	Button resetLevelButton;
-	Button menuChooseLevelButton;
-	Button menuLevelButton;
+	GuiButton nextLevelButton;
+	GuiButton resetLevelButton;
+	GuiButton menuChooseLevelButton;
+	GuiButton menuLevelButton;
 	
-	Background unlockBackground;
-	Text congratulationUnlockTitleText;
+	GuiBackground unlockBackground;
+	GuiText congratulationUnlockTitleText;
 	GuiSprite congratulationLockIcon;
 	GuiSprite congratulationUnlockIcon;
-	Text levelsTitle;
-	Text levelsEpisodeTitle;
+	GuiText levelsTitle;
+	GuiText levelsEpisodeTitle;
 	int groupLevelUnlocked;
 	
 	void clickWinPanelNextLevelButton(ArrayList _data)
@@ -75,43 +75,43 @@ public class WinPanel : MonoBehaviour
 			statePanel = winPanelState.showUnlockedLevel;
 		
 		// Init
-		whiteBackground = gameObject.AddComponent("Background") as Background;
+		whiteBackground = gameObject.AddComponent("GuiBackground") as GuiBackground;
 		whiteBackground.init("Textures/Interface/white_background", 100).hide();
 		
-		levelNumText = gameObject.AddComponent("Text") as Text;
+		levelNumText = gameObject.AddComponent("GuiText") as GuiText;
 		levelNumText.init(new Vector3(0.295f,0.75f, 100.1f),"Level "+LevelsManager.DefaultLevelsManager().getLevel(game.getLevelNum()).getNumGroup() , Color.black, Screen.height / 12).hide();
 		
-		levelNameText = gameObject.AddComponent("Text") as Text;
+		levelNameText = gameObject.AddComponent("GuiText") as GuiText;
 		levelNameText.init(new Vector3(0.295f,0.65f, 100.1f),"\""+LevelsManager.DefaultLevelsManager().getLevelName(game.getLevelNum())+"\"", new Color32 (47,164,231,255), Screen.height / 22).hide();
 		
 		// Nbr Move
-		nbrMoveText = gameObject.AddComponent("Text") as Text;
+		nbrMoveText = gameObject.AddComponent("GuiText") as GuiText;
 		nbrMoveText.init(new Vector3(0.295f,0.425f, 100.1f),(game.getHelper().isShowSolution() ? "42" : game.getNbrMove().ToString())+" moves" , Color.black, Screen.height / 12).hide();
 		
-		bestMoveText = gameObject.AddComponent("Text") as Text;
+		bestMoveText = gameObject.AddComponent("GuiText") as GuiText;
 		bestMoveText.init(new Vector3(0.295f,0.325f, 100.1f),"Your Best Score : "+(LevelsManager.DefaultLevelsManager().getLevel(game.getLevelNum()).getIsFinishNbrMove() == 0 ? "???" : LevelsManager.DefaultLevelsManager().getLevel(game.getLevelNum()).getIsFinishNbrMove().ToString()) , new Color32 (47,164,231,255), Screen.height / 22).hide();
 		
-		worldBestMoveText = gameObject.AddComponent("Text") as Text;
+		worldBestMoveText = gameObject.AddComponent("GuiText") as GuiText;
 		worldBestMoveText.init(new Vector3(0.295f,0.25f, 100.1f),"Best score : "+LevelsManager.DefaultLevelsManager().getLevel(game.getLevelNum()).getIsWorldFinishNbrMove() , new Color32 (47,164,231,255), Screen.height / 22).hide();
 	
 		// Buttons
-		nextLevelButton = gameObject.AddComponent("Button") as Button;
+		nextLevelButton = gameObject.AddComponent("GuiButton") as GuiButton;
 		nextLevelButton.init(new Vector3(0.75f,0.775f, 100.1f),(LevelsManager.DefaultLevelsManager().levelExist(game.getLevelNum()+1) == false) ? "Credits" : "Next Level", Color.white, Screen.height / 16, "Textures/Interface/button_blue", new Rect(-(Screen.height)/4, -(Screen.height)/16, (Screen.height)/2, (Screen.height)/8)).setPixelOffset(new Vector2(0, Screen.height/96)).hide().setClikable(clickWinPanelNextLevelButton);
 		
-		resetLevelButton = gameObject.AddComponent("Button") as Button;
+		resetLevelButton = gameObject.AddComponent("GuiButton") as GuiButton;
 		resetLevelButton.init(new Vector3(0.75f,0.625f, 100.1f),"Reset Level", Color.white, Screen.height / 16, "Textures/Interface/button_green", new Rect(-(Screen.height)/4, -(Screen.height)/16, (Screen.height)/2, (Screen.height)/8)).setPixelOffset(new Vector2(0, Screen.height/96)).hide().setClikable(clickWinPanelResetLevelButton);
 		
-		menuChooseLevelButton = gameObject.AddComponent("Button") as Button;
+		menuChooseLevelButton = gameObject.AddComponent("GuiButton") as GuiButton;
 		menuChooseLevelButton.init(new Vector3(0.75f,0.375f, 100.1f),"Level Selection", Color.white, Screen.height / 16, "Textures/Interface/button_orange", new Rect(-(Screen.height)/4, -(Screen.height)/16, (Screen.height)/2, (Screen.height)/8)).setPixelOffset(new Vector2(0, Screen.height/96)).hide().setClikable(clickWinPanelMenuChooseLevelButton);
 		
-		menuLevelButton = gameObject.AddComponent("Button") as Button;
+		menuLevelButton = gameObject.AddComponent("GuiButton") as GuiButton;
 		menuLevelButton.init(new Vector3(0.75f,0.225f, 100.1f),"Menu", Color.white, Screen.height / 16, "Textures/Interface/button_red", new Rect(-(Screen.height)/4, -(Screen.height)/16, (Screen.height)/2, (Screen.height)/8)).setPixelOffset(new Vector2(0, Screen.height/96)).hide().setClikable(clickWinPanelMenuButton);
 		
 		// Congratulation Panel
-		unlockBackground = gameObject.AddComponent("Background") as Background;
+		unlockBackground = gameObject.AddComponent("GuiBackground") as GuiBackground;
 		unlockBackground.init("Textures/Interface/white_background", 1000).hide();
 		
-		congratulationUnlockTitleText = gameObject.AddComponent("Text") as Text;
+		congratulationUnlockTitleText = gameObject.AddComponent("GuiText") as GuiText;
 		congratulationUnlockTitleText.init(new Vector3(0.5f,0.8f, 1001),(groupLevelUnlocked<0) ? string.Empty : "You have just unlocked ...", Color.black, Screen.height / 16).hide();
 		
 		float imgWidth = Screen.width/5f;
@@ -123,10 +123,10 @@ public class WinPanel : MonoBehaviour
 		congratulationUnlockIcon = gameObject.AddComponent("GuiSprite") as GuiSprite;
 		congratulationUnlockIcon.init(new Vector3(0.5f,0.5f, 1100), "Textures/Levels/episode_"+groupLevelUnlocked, new Rect(-imgWidth/2,-imgHeight/2,imgWidth, imgHeight)).hide();
 		
-		levelsTitle = gameObject.AddComponent("Text") as Text;
+		levelsTitle = gameObject.AddComponent("GuiText") as GuiText;
 		levelsTitle.init(new Vector3(0.5f,0.325f, 1100),(groupLevelUnlocked<0) ? string.Empty : LevelsManager.DefaultLevelsManager().getUnitName(groupLevelUnlocked), new Color32 (47,164,231,255), Screen.height / 8).hide();
 		
-		levelsEpisodeTitle = gameObject.AddComponent("Text") as Text;
+		levelsEpisodeTitle = gameObject.AddComponent("GuiText") as GuiText;
 		levelsEpisodeTitle.init(new Vector3(0.5f,0.2f, 1100),"Episode "+groupLevelUnlocked, Color.black, Screen.height / 16).hide();
 	}
 	
