@@ -114,7 +114,7 @@ public class Gui : MonoBehaviour
 			mFromPosition = mPosition;
 			mFromInset = mInset;
 			mFromTextSize = mTextSize;
-			if (_type == typeAnimGui.show || _type == typeAnimGui.fadeShow || _type == typeAnimGui.moveFadeBoth || _type.ToString().EndsWith("Show"))
+			if (_type == typeAnimGui.show || _type == typeAnimGui.moveFadeBoth || _type.ToString().EndsWith("Show"))
 				mIsShow = true;
 		}
 		mAnimFrame[_name] = Time.frameCount;
@@ -148,7 +148,7 @@ public class Gui : MonoBehaviour
 		}
 		
 		// A hide leaves the element hidden, back in its place
-		if (end && (_type == typeAnimGui.hide || _type == typeAnimGui.fadeHide || _type.ToString().EndsWith("Hide")))
+		if (end && (_type == typeAnimGui.hide || _type.ToString().EndsWith("Hide")))
 		{
 			mIsShow = false;
 			mAlpha = 1;

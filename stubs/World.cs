@@ -90,8 +90,10 @@ namespace UnityEngine
 			Type found;
 			if (sTypes.TryGetValue(_name, out found)) return found;
 			foreach (Assembly assembly in AppDomain.CurrentDomain.GetAssemblies())
-				foreach (Type type in assembly.GetTypes())
-					if (type.Name == _name && typeof(Component).IsAssignableFrom(type)) found = type;
+			{
+				Type type = assembly.GetType(_name) ?? assembly.GetType("UnityEngine." + _name);
+				if (type != null && typeof(Component).IsAssignableFrom(type)) found = type;
+			}
 			sTypes[_name] = found;
 			return found;
 		}
