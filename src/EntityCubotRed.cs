@@ -159,11 +159,8 @@ public class EntityCubotRed : EntityCubot
 					// Double.
 					Hashtable		canMoveAtHelp2 = canMoveAt(help2, false);
 					
-					// ["groundAt"]
-					if((bool)canMoveAtHelp2["groundAt"] == true && (bool)canMoveAtHelp2["collideAt"] == false && (bool)canMoveAtHelp2["movingAt"] == false)
-					{
-						// ["importance"] == ["minImportance"]
-						if(object.Equals(canMoveAtHelp2["importance"], canMoveAtHelp2["minImportance"]) || (mMove == moveType.yUp || mMove == moveType.yDown))
+					// ["groundAt"] && ["importance"] == ["minImportance"]
+						if((bool)canMoveAtHelp2["groundAt"] == true && (bool)canMoveAtHelp2["collideAt"] == false && (bool)canMoveAtHelp2["movingAt"] == false && (object.Equals(canMoveAtHelp2["importance"], canMoveAtHelp2["minImportance"]) || (mMove == moveType.yUp || mMove == moveType.yDown)))
 						{
 							// Case action.
 							if(help != help2)
@@ -213,7 +210,6 @@ public class EntityCubotRed : EntityCubot
 							mMoveTry = 0;
 							mFall = -1;
 						}
-					}
 				}
 				// ["collideAt"] == true && ["movingAt"] == false || (mMoveTry >= 8 && ["importance"] == ["minImportance"])
 				else if( ((bool)canMoveAtHelp["collideAt"] == true && (bool)canMoveAtHelp["movingAt"] == false) || 
