@@ -106,7 +106,7 @@ public class Entity {
 		}
 	}
 	public virtual void stopMoving(){ if(mMoving) mStopMoving=true; }				// Arrête le mouvement dans le prochain update
-	public virtual void destroy() { (mGameObject.GetComponent("EntityObject") as EntityObject).destroy(this); } // Detruitb l'object physique de l'entity
+	public virtual void destroy() { mMoving=false; (mGameObject.GetComponent("EntityObject") as EntityObject).destroy(this); } // Detruitb l'object physique de l'entity
 	
 	public virtual void importanceBlock(Entity _entity){
 		int integerA=Mathf.Abs(getImportance());
