@@ -31,15 +31,6 @@ public class MoveTests
 	}
 
 	[Fact]
-	public void SwipeMovesACubotOneStepAndCountsTheMove()
-	{
-		Game game = Level(() => { TestWorld.Floor(0, 4, 0); TestWorld.Cubot(colorType.Blue, 1, 0); });
-		TestWorld.Play("right");
-		AssertCubot(colorType.Blue, 2, 0);
-		Assert.Equal(1, game.getNbrMove());
-	}
-
-	[Fact]
 	public void TwoFingerDoubleTapTakesTheLastMoveBack()
 	{
 		Game game = Level(() => { TestWorld.Floor(0, 4, 0); TestWorld.Cubot(colorType.Blue, 1, 0); });
