@@ -27,7 +27,6 @@ namespace UnityEngine
 
 		public override bool Equals(object _other) { return _other is Vector2 && this == (Vector2)_other; }
 		public override int GetHashCode() { return x.GetHashCode() ^ (y.GetHashCode() << 2); }
-		public override string ToString() { return "(" + x.ToString("0.0") + ", " + y.ToString("0.0") + ")"; }
 	}
 
 	public struct Vector3
@@ -71,7 +70,6 @@ namespace UnityEngine
 		public float a;
 
 		public Color(float _r, float _g, float _b, float _a) { r = _r; g = _g; b = _b; a = _a; }
-		public Color(float _r, float _g, float _b) : this(_r, _g, _b, 1) { }
 
 		public static Color white { get { return new Color(1, 1, 1, 1); } }
 		public static Color black { get { return new Color(0, 0, 0, 1); } }
