@@ -165,15 +165,15 @@ public class Game : MonoBehaviour
 	{
 		mMoving = false;
 		updateColor();
+		ArrayList cubots = getCubots();
 		if (mIncreaseNbrMove)
 		{
 			mIncreaseNbrMove = false;
 			mNbrMove++;
-			foreach (EntityCubot cubot in getCubots())
+			foreach (EntityCubot cubot in cubots)
 				cubot.saveStateForUndo();
 		}
 		
-		ArrayList cubots = getCubots();
 		foreach (EntityCubot cubot in cubots)
 			if (!cubot.getIsPlaced())
 				return;
