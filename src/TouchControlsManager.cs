@@ -67,8 +67,9 @@ public class TouchControlsManager : MonoBehaviour
 		if (touchCount == 0)
 		{
 			bool _doubleTapAvailable = doubleTapAvailable;
+			float _firstTouchTime = firstTouchTime;
 			ResetTouchState();
-			if (_doubleTapAvailable && !(Time.time <= firstTouchTime + minimumTimeUntilMove))
+			if (_doubleTapAvailable && Time.time <= _firstTouchTime + minimumTimeUntilMove)
 				state = touchState.TapTwoFinger;
 		}
 		else

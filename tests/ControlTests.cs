@@ -33,7 +33,7 @@ public class ControlTests
 		return recorder;
 	}
 
-	// Two fingers dragged from a0, b0 to a1, b1, then a pause long enough for the release's tap not to make a double tap
+	// Two fingers dragged from a0, b0 to a1, b1, then a pause
 	static void Two(Vector2 _a0, Vector2 _b0, Vector2 _a1, Vector2 _b1)
 	{
 		Gestures.Play(Gestures.Drag(new Vector2[] { _a0, _b0 }, new Vector2[] { _a1, _b1 }));
@@ -104,19 +104,16 @@ public class ControlTests
 	}
 
 	[Fact]
-	public void TwoFingerGesturesAreToldApartAndEndWithATapOnRelease()
+	public void TwoFingerGesturesAreToldApartAndEndWithNoTapOnRelease()
 	{
 		Level();
 		ControlTestsRecorder recorder = Recorder();
-		Swipe2(new Vector2(120, 60));
-		Assert.Equal(touchState.TapTwoFinger, recorder.states[recorder.states.Count - 1]);
-		Assert.All(recorder.states.GetRange(0, recorder.states.Count - 1), state => Assert.Equal(touchState.SwipeTwoFinger, state));
-		foreach (var gesture in new (System.Action, touchState)[] { (() => Pinch(100, 300), touchState.PinchTwoFinger), (Turn, touchState.RotateTwoFinger) })
+		foreach (var gesture in new (System.Action, touchState)[] { (() => Swipe2(new Vector2(120, 60)), touchState.SwipeTwoFinger), (() => Pinch(100, 300), touchState.PinchTwoFinger), (Turn, touchState.RotateTwoFinger) })
 		{
 			recorder.states.Clear();
 			gesture.Item1();
-			Assert.Equal(touchState.TapTwoFinger, recorder.states[recorder.states.Count - 1]);
-			Assert.All(recorder.states.GetRange(0, recorder.states.Count - 1), state => Assert.Equal(gesture.Item2, state));
+			Assert.NotEmpty(recorder.states);
+			Assert.All(recorder.states, state => Assert.Equal(gesture.Item2, state));
 		}
 		recorder.states.Clear();
 		Gestures.Play(Gestures.Tap(2));
