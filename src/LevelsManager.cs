@@ -379,7 +379,7 @@ public class LevelsManager : MonoBehaviour{
 	public virtual int lastUnlockedGroup()
 	{
 		int lastGroup = new int();
-		for(int i = (int)levelGroupArray.Length-1; i >= 0; i--)
+		for(int i = (int)levelGroupArray.Length; i > 0; i--)
 			if (getIsUnlockGroup(i))
 			{
 				lastGroup = i;

@@ -82,6 +82,8 @@ public class LevelsTests
 		FinishInGroup(10, 8);
 		Assert.Equal(3, Manager().unlockLevel());
 		Assert.Equal(-42, Manager().unlockLevel());
+		Manager().setUnlockGroup(10);
+		Assert.Equal(10, Manager().lastUnlockedGroup());
 	}
 
 	[Fact]
