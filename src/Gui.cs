@@ -147,8 +147,8 @@ public class Gui : MonoBehaviour
 			break;
 		}
 		
-		// A hide leaves the element hidden, back in its place
-		if (end && (_type == typeAnimGui.hide || _type.ToString().EndsWith("Hide")))
+		// A hide, or a move and fade, leaves the element hidden, back in its place
+		if (end && (_type == typeAnimGui.hide || _type == typeAnimGui.moveFadeBoth || _type.ToString().EndsWith("Hide")))
 		{
 			mIsShow = false;
 			mAlpha = 1;

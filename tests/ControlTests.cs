@@ -216,6 +216,8 @@ public class ControlTests
 		Swipe1();
 		TestWorld.Frames(150);
 		Assert.True(Has(game, "TutoBasicMovePanel"));
+		// The finger's move and fade has ended: it is hidden, not shown see-through
+		Assert.All(game.gameObject.GetComponentsInChildren(typeof(GUITexture)), texture => Assert.False(((GUITexture)texture).enabled));
 		Swipe1();
 		TestWorld.Frames(150);
 		Assert.False(Has(game, "TutoBasicMovePanel"));
