@@ -285,6 +285,8 @@ public class WinPanel : MonoBehaviour
 
 	public virtual void Finish()
 	{
+		Destroy(whiteBackground.destroy());
+		
 		Destroy(levelNumText.destroy());
 		Destroy(levelNameText.destroy());
 		Destroy(nbrMoveText.destroy());
@@ -299,6 +301,8 @@ public class WinPanel : MonoBehaviour
 		Destroy(congratulationUnlockTitleText.destroy());
 		Destroy(congratulationLockIcon.destroy());
 		Destroy(congratulationUnlockIcon.destroy());
+		Destroy(levelsTitle.destroy());
+		Destroy(levelsEpisodeTitle.destroy());
 		game.getPanels().changePanel();
 	}
 }
