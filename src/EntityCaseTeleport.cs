@@ -65,17 +65,8 @@ public class EntityCaseTeleport : EntityCase
 		mEndedTeleport = false;
 		ArrayList entities = mGame.getStage().getInteractiveEntitiesAt(getPosition());
 		Entity entitySend = null;
-		foreach (object item in entities)
+		foreach (EntityInteractive entity in entities)
 		{
-			EntityInteractive entity;
-			if (item is EntityInteractive)
-			{
-				entity = (EntityInteractive)item;
-			}
-			else
-			{
-				entity = (EntityInteractive)RuntimeServices.Coerce(item, typeof(EntityInteractive));
-			}
 			if (getId() != entity.getId() && !entity.getIsAnimating() && entity.getCollide() && ((mColor != colorType.None && mColor == entity.getColor()) || mColor == colorType.None))
 			{
 				entitySend = entity;
@@ -106,17 +97,8 @@ public class EntityCaseTeleport : EntityCase
 			ArrayList entities = mGame.getStage().getInteractiveEntitiesAt(getPosition());				
 			Entity entitySend = null;
 
-			foreach (object item in entities)
+			foreach (EntityInteractive entity in entities)
 			{
-				EntityInteractive entity;
-				if (item is EntityInteractive)
-				{
-					entity = (EntityInteractive)item;
-				}
-				else
-				{
-					entity = (EntityInteractive)RuntimeServices.Coerce(item, typeof(EntityInteractive));
-				}
 				if (getId() != entity.getId() && !entity.getIsAnimating() && entity.getCollide() && ((mColor != colorType.None && mColor == entity.getColor()) || mColor == colorType.None))
 				{
 					entitySend = entity;
@@ -144,17 +126,8 @@ public class EntityCaseTeleport : EntityCase
 					bool isBlock = false;
 					ArrayList entities2 = mGame.getStage().getInteractiveEntitiesAt(!mSender ? getPosition() : mDriverEntity.getPosition());			
 
-					foreach (object item2 in entities2)
+					foreach (EntityInteractive entity2 in entities2)
 					{
-						EntityInteractive entity2;
-						if (item2 is EntityInteractive)
-						{
-							entity2 = (EntityInteractive)item2;
-						}
-						else
-						{
-							entity2 = (EntityInteractive)RuntimeServices.Coerce(item2, typeof(EntityInteractive));
-						}
 						if (entity2.getCollide())
 						{
 							isBlock = true;

@@ -94,22 +94,13 @@ public class EntityCubot : EntityInteractive
 	public virtual void checkUndo() {
         mIsPlaced = false;
 		ArrayList cases = mGame.getStage().getCaseEntitiesAt(getPosition());
-		foreach (object item in cases)
+		foreach (EntityCase _case in cases)
 		{
-			EntityCase _case;
-			if (item is EntityCase)
-			{
-				_case = (EntityCase)item;
-			}
-			else
-			{
-				_case = (EntityCase)RuntimeServices.Coerce(item, typeof(EntityCase));
-			}
-			if (((EntityCase)_case as EntityCase).getArrival() && ((EntityCase)_case as EntityCase).getColor() == getColor()) {
+			if (_case.getArrival() && _case.getColor() == getColor()) {
                 mIsPlaced = true;
             }
 			if (_case.getSubtype() == entitySubtype.CaseTeleport) {
-                ((EntityCaseTeleport)_case as EntityCaseTeleport).undoResetTwoSide();
+                (_case as EntityCaseTeleport).undoResetTwoSide();
 			}
 		}
 	}
@@ -118,7 +109,7 @@ public class EntityCubot : EntityInteractive
 		savePosition.Add(getPosition());
 		saveColorType.Add(getColor());
         if (getColor() == colorType.Orange) {
-			saveCubotFollow.Add(((EntityCubotOrange)this as EntityCubotOrange).getCubotFollow());
+			saveCubotFollow.Add((this as EntityCubotOrange).getCubotFollow());
 		} else {
 			saveCubotFollow.Add(null);
 		}
@@ -131,13 +122,7 @@ public class EntityCubot : EntityInteractive
 		saveCubotFollow.RemoveRange(_state+1, saveCubotFollow.Count - _state - 1);
 		Vector3 statePosition = (Vector3)savePosition[_state];
 		colorType stateColor = (colorType)saveColorType[_state];
-		object stateFollowObject = saveCubotFollow[_state];
-		EntityCubot stateFollow;
-		if (stateFollowObject is EntityCubot) {
-			stateFollow = (EntityCubot)stateFollowObject;
-		} else {
-			stateFollow = (EntityCubot)RuntimeServices.Coerce(stateFollowObject, typeof(EntityCubot));
-		}
+		EntityCubot stateFollow = (EntityCubot)saveCubotFollow[_state];
 		if (getColor() != stateColor) {
 			changeEntity = true;
 			string nameCubot = string.Empty;
@@ -153,19 +138,19 @@ public class EntityCubot : EntityInteractive
 				nameCubot = "Prefabs/Cubots/CubotOrange";
 			}
 			GameObject cubot = (GameObject)UnityEngine.Object.Instantiate((GameObject)Resources.Load(nameCubot, typeof(GameObject)), statePosition, Quaternion.identity);
-            EntityObject entityObject = ((EntityObject)cubot.GetComponent("EntityObject") as EntityObject);
+            EntityObject entityObject = (cubot.GetComponent("EntityObject") as EntityObject);
             EntityCubot entityCubot = (EntityCubot)entityObject.getEntity();
 			entityCubot.setSavePosition(getSavePosition());
 			entityCubot.setSaveColorType(getSaveColorType());
 			entityCubot.setSaveCubotFollow(getSaveCubotFollow());
 			if (entityCubot.getColor() == colorType.Orange) {
-				((EntityCubotOrange)entityCubot as EntityCubotOrange).setCubotFollow(stateFollow);
+				(entityCubot as EntityCubotOrange).setCubotFollow(stateFollow);
 			}
 			destroy();
 		} else {
 			setPosition(statePosition);
 			if (getColor() == colorType.Orange) {
-				((EntityCubotOrange)this as EntityCubotOrange).setCubotFollow(stateFollow);
+				(this as EntityCubotOrange).setCubotFollow(stateFollow);
 			}
 		}
 		return changeEntity;
@@ -190,39 +175,21 @@ public class EntityCubot : EntityInteractive
 		mImportanceBlock = 0;
 		mOnCase = null;
 		ArrayList cases = mGame.getStage().getCaseEntitiesAt(mGameObject.transform.position);
-		foreach (object item in cases)
+		foreach (EntityCase _case in cases)
 		{
-			EntityCase _case;
-			if (item is EntityCase)
-			{
-				_case = (EntityCase)item;
-			}
-			else
-			{
-				_case = (EntityCase)RuntimeServices.Coerce(item, typeof(EntityCase));
-			}
 			mOnCase = _case;
 			if (_case.getSubtype() == entitySubtype.CaseButton) {
-                ((EntityCaseButton)_case as EntityCaseButton).setIsChange(true);
+                (_case as EntityCaseButton).setIsChange(true);
             }
 			if (_case.getSubtype() == entitySubtype.CaseBlock) {
-				((EntityCaseBlock)_case as EntityCaseBlock).setIsChange(this);
+				(_case as EntityCaseBlock).setIsChange(this);
             }
 		}
 		if (RuntimeServices.EqualityOperator(mOnCase, null))
 		{
 			ArrayList entities = mGame.getStage().getInteractiveEntitiesAt(mGameObject.transform.position + new Vector3(0, -1, 0));
-			foreach (object item2 in entities)
+			foreach (EntityInteractive entity in entities)
 			{
-				EntityInteractive entity;
-				if (item2 is EntityInteractive)
-				{
-					entity = (EntityInteractive)item2;
-				}
-				else
-				{
-					entity = (EntityInteractive)RuntimeServices.Coerce(item2, typeof(EntityInteractive));
-				}
 				mOnCase = entity;
 			}
 		}
@@ -240,42 +207,33 @@ public class EntityCubot : EntityInteractive
 		if (!RuntimeServices.EqualityOperator(mOnCase, null))
 		{
 			results["movingAt"] = mOnCase.getIsMoving();
-			if (mOnCase.getSubtype() == entitySubtype.CaseDoor && !RuntimeServices.EqualityOperator(((EntityCaseDoor)mOnCase as EntityCaseDoor).getEntityActivate(), null) && mOnCase.getIsMoving()) {
-				bothImportanceBlock(((EntityCaseDoor)mOnCase as EntityCaseDoor).getEntityActivate());
+			if (mOnCase.getSubtype() == entitySubtype.CaseDoor && !RuntimeServices.EqualityOperator((mOnCase as EntityCaseDoor).getEntityActivate(), null) && mOnCase.getIsMoving()) {
+				bothImportanceBlock((mOnCase as EntityCaseDoor).getEntityActivate());
 			}
-			if (mOnCase.getSubtype() == entitySubtype.CaseBlock && !RuntimeServices.EqualityOperator(((EntityCaseBlock)mOnCase as EntityCaseBlock).getEntityActivate(), null) && mOnCase.getIsMoving()) {
+			if (mOnCase.getSubtype() == entitySubtype.CaseBlock && !RuntimeServices.EqualityOperator((mOnCase as EntityCaseBlock).getEntityActivate(), null) && mOnCase.getIsMoving()) {
 				results["movingAt"] = false;
 			}
 		}
 		ArrayList entities = mGame.getStage().getEntitiesAt((mGameObject.transform.position + _moveVector));
-		foreach (object item in entities)
+		foreach (Entity entity in entities)
 		{
-			Entity entity;
-			if (item is Entity)
-			{
-				entity = (Entity)item;
-			}
-			else
-			{
-				entity = (Entity)RuntimeServices.Coerce(item, typeof(Entity));
-			}
 			if (getId() != entity.getId())
 			{
 				if (entity.getIsMoving()) {
 					results["movingAt"] = true;
-					if (entity.getSubtype() == entitySubtype.CaseDoor && _moveVector != Vector3.zero && !RuntimeServices.EqualityOperator(((EntityCaseDoor)entity as EntityCaseDoor).getEntityActivate(), null))
+					if (entity.getSubtype() == entitySubtype.CaseDoor && _moveVector != Vector3.zero && !RuntimeServices.EqualityOperator((entity as EntityCaseDoor).getEntityActivate(), null))
 					{
 						if (_simpleMove) {
-							importanceBlock(((EntityCaseDoor)entity as EntityCaseDoor).getEntityActivate());
+							importanceBlock((entity as EntityCaseDoor).getEntityActivate());
 						}
 					}
-					if (entity.getSubtype() == entitySubtype.CaseBlock && _moveVector != Vector3.zero && !RuntimeServices.EqualityOperator(((EntityCaseBlock)entity as EntityCaseBlock).getEntityActivate(), null))
+					if (entity.getSubtype() == entitySubtype.CaseBlock && _moveVector != Vector3.zero && !RuntimeServices.EqualityOperator((entity as EntityCaseBlock).getEntityActivate(), null))
 					{
 						if (_simpleMove) {
-							importanceBlock(((EntityCaseBlock)entity as EntityCaseBlock).getEntityActivate());
+							importanceBlock((entity as EntityCaseBlock).getEntityActivate());
 						}
 					}
-					if (entity.getSubtype() == entitySubtype.CaseBlock && _moveVector == Vector3.zero && !RuntimeServices.EqualityOperator(((EntityCaseBlock)entity as EntityCaseBlock).getEntityActivate(), null))
+					if (entity.getSubtype() == entitySubtype.CaseBlock && _moveVector == Vector3.zero && !RuntimeServices.EqualityOperator((entity as EntityCaseBlock).getEntityActivate(), null))
 					{
 						if (_simpleMove) {
 							results["movingAt"] = false;
@@ -284,7 +242,7 @@ public class EntityCubot : EntityInteractive
 				}
                 entityType type = entity.getType();
 				if (type == entityType.Cubot) {
-					if (((EntityInteractive)entity as EntityInteractive).getCollide()) {
+					if ((entity as EntityInteractive).getCollide()) {
 						results["collideAt"] = true;
 						mCollideWith = (EntityCubot)entity;
 						if (_simpleMove) {
@@ -296,20 +254,20 @@ public class EntityCubot : EntityInteractive
 						}
 					}
 				} else if (type == entityType.Case) {
-					if (((EntityCase)entity as EntityCase).getGroundable()) {
+					if ((entity as EntityCase).getGroundable()) {
 						results["groundAt"] = true;
 					}
-					if (((EntityCase)entity as EntityCase).getArrival() && ((EntityCase)entity as EntityCase).getColor() == getColor()) {
+					if ((entity as EntityCase).getArrival() && (entity as EntityCase).getColor() == getColor()) {
 						results["isPlacedAt"] = true;
 					}
-					if (((EntityInteractive)entity as EntityInteractive).getCollide()) {
+					if ((entity as EntityInteractive).getCollide()) {
 						results["collideAt"] = true;
 						if (_simpleMove) {
 							importanceBlock(entity);
 						}
 					}
 				} else if (type == entityType.Interactive) {
-					if (((EntityInteractive)entity as EntityInteractive).getCollide()) {
+					if ((entity as EntityInteractive).getCollide()) {
 						results["collideAt"] = true;
 						if (_simpleMove) {
 							importanceBlock(entity);
@@ -321,17 +279,8 @@ public class EntityCubot : EntityInteractive
 		if (!RuntimeServices.ToBool(results["collideAt"]) && !RuntimeServices.ToBool(results["groundAt"]))
 		{
 			ArrayList elevators = mGame.getStage().getInteractiveEntitiesAt(mGameObject.transform.position + _moveVector + new Vector3(0, -1, 0));
-			foreach (object item2 in elevators)
+			foreach (EntityInteractive elevator in elevators)
 			{
-				EntityInteractive elevator;
-				if (item2 is EntityInteractive)
-				{
-					elevator = (EntityInteractive)item2;
-				}
-				else
-				{
-					elevator = (EntityInteractive)RuntimeServices.Coerce(item2, typeof(EntityInteractive));
-				}
 				if (getId() != elevator.getId() && elevator.getSubtype() != entitySubtype.CaseSwap)
 				{
 					results["groundAt"] = RuntimeServices.ToBool(results["groundAt"]) || elevator.getCollide();
@@ -344,17 +293,8 @@ public class EntityCubot : EntityInteractive
 		ArrayList interactives = mGame.getStage().getInteractives();
 		results["maxImportance"] = -512;
 		results["minImportance"] = 512;
-		foreach (object item3 in interactives)
+		foreach (EntityInteractive interactive in interactives)
 		{
-			EntityInteractive interactive;
-			if (item3 is EntityInteractive)
-			{
-				interactive = (EntityInteractive)item3;
-			}
-			else
-			{
-				interactive = (EntityInteractive)RuntimeServices.Coerce(item3, typeof(EntityInteractive));
-			}
 			if (interactive.getIsMoving())
 			{
 				int importanceInteractive = interactive.getImportance();

@@ -64,19 +64,10 @@ public class EntityCubotBlue : EntityCubot
 			mFall = -1;
 
 			ArrayList entities = mGame.getStage().getInteractiveEntitiesAt(mGameObject.transform.position);
-			foreach (object item in entities)
+			foreach (EntityInteractive entity in entities)
 			{
-				EntityInteractive entity;
-				if (item is EntityInteractive)
-				{
-					entity = (EntityInteractive)item;
-				}
-				else
-				{
-					entity = (EntityInteractive)RuntimeServices.Coerce(item, typeof(EntityInteractive));
-				}
                 if (getId() != entity.getId() && entity.getCollide() && entity.getType() == entityType.Cubot) {
-					((EntityCubot)entity as EntityCubot).move(moveType.yUp);
+					(entity as EntityCubot).move(moveType.yUp);
 				}
 			}
 		}

@@ -18,16 +18,13 @@ public class TutoCamMovePanel : MonoBehaviour
         this.game = this.gameObject.GetComponent("Game") as Game;
         this.game.getPanels().setLockTouchToPanel(false);
         this.statePanel = tutoCamMovePanelState.wait;
-        var fingerSprite1Ref = this.gameObject.AddComponent("GuiSprite") as GuiSprite;
-        this.oneFinger1Sprite = fingerSprite1Ref;
+        this.oneFinger1Sprite = this.gameObject.AddComponent("GuiSprite") as GuiSprite;
         this.oneFinger1Sprite.init(new Vector3(0.65f, 0.75f, 0), "Textures/Tuto/Touch/oneFinger",
             new Rect((-Screen.height / 6), (-Screen.height / 4), (Screen.height / 3), (Screen.height / 3))).hide();
-        var fingerSprite2Ref = this.gameObject.AddComponent("GuiSprite") as GuiSprite;
-        this.oneFinger2Sprite = fingerSprite2Ref;
+        this.oneFinger2Sprite = this.gameObject.AddComponent("GuiSprite") as GuiSprite;
         this.oneFinger2Sprite.init(new Vector3(0.35f, 0.25f, 0), "Textures/Tuto/Touch/oneFinger",
             new Rect((-Screen.height / 6), (-Screen.height / 4), (Screen.height / 3), (Screen.height / 3))).hide();
-        var twoFingersSpriteRef = this.gameObject.AddComponent("GuiSprite") as GuiSprite;
-        this.twoFingersSprite = twoFingersSpriteRef;
+        this.twoFingersSprite = this.gameObject.AddComponent("GuiSprite") as GuiSprite;
         this.twoFingersSprite.init(new Vector3(0.25f, 0.5f, 0), "Textures/Tuto/Touch/twoFingers",
             new Rect((-Screen.height / 6), (-Screen.height / 4), (Screen.height / 3), (Screen.height / 3))).hide();
     }
@@ -110,11 +107,9 @@ public class TutoCamMovePanel : MonoBehaviour
     {
         if (!RuntimeServices.EqualityOperator(notification.data, null))
         {
-            var ob = notification.data as ArrayList ?? RuntimeServices.Coerce(notification.data, typeof(ArrayList));
-            var args = (ArrayList) ob;
+            var args = (ArrayList) notification.data;
             var state = (touchState) args[0];
-            var ob2 = args[1] as Touch[] ?? RuntimeServices.Coerce(args[1], typeof(Touch[]));
-            var touchs = (Touch[]) ob2;
+            var touchs = (Touch[]) args[1];
             if (state == touchState.PinchTwoFinger && this.statePanel == tutoCamMovePanelState.zoomCam &&
                 this.noMove == true)
             {
@@ -155,6 +150,4 @@ public class TutoCamMovePanel : MonoBehaviour
     public virtual void Main()
     {
     }
-
-    public TutoCamMovePanel() => this.noMove = true;
 }
