@@ -5,7 +5,7 @@ using Boo.Lang.Runtime;
 /// <summary>Xbox one change profil menu.</summary>
 public class XboxOneChangeProfilMenu : UnityEngine.MonoBehaviour
 {
-    public new virtual void Main()
+    public virtual void Main()
     {
     }
 }

@@ -4,7 +4,7 @@ using Boo.Lang.Runtime;
 [System.Serializable]
 public class XboxOneNoProfilMenu : UnityEngine.MonoBehaviour
 {
-    public new virtual void Main()
+    public virtual void Main()
     {
     }
 }

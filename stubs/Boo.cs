@@ -6,12 +6,6 @@ namespace Boo.Lang.Runtime
 {
 	public static class RuntimeServices
 	{
-		public static object Coerce(object _value, Type _type)
-		{
-			if (_value == null || _type.IsInstanceOfType(_value)) return _value;
-			return Convert.ChangeType(_value, _type);
-		}
-
 		// Boxed numbers compare by value.
 		public static bool EqualityOperator(object _a, object _b)
 		{
@@ -28,8 +22,6 @@ namespace Boo.Lang.Runtime
 		}
 
 		public static int UnboxInt32(object _value) { return Convert.ToInt32(_value); }
-
-		public static string op_Addition(string _left, object _right) { return _left + _right; }
 
 		static bool isNumber(object _value) { return _value is int || _value is long || _value is float || _value is double || _value is short || _value is byte; }
 	}
