@@ -21,10 +21,10 @@ public class EntityCubotPurple : EntityCubot
 			mFall = -1;
 			
 			// Cannot move, check if it can go downwards.
-			Hashtable downHelp = canMoveAt(Vector3.zero, true);
-			if((bool)downHelp["groundAt"] == false)
+			Hashtable results = canMoveAt(Vector3.zero, true);
+			if((bool)results["groundAt"] == false)
 			{
-				if((bool)downHelp["elevatorDownAt"] == true)
+				if((bool)results["elevatorDownAt"] == true)
 				{
 					if(!mAnimating) // Not change direction (because of animation).
 					{
@@ -68,12 +68,12 @@ public class EntityCubotPurple : EntityCubot
 			// End moving elevator.
 			
 			// Move nearby cubots with Y up.
-			ArrayList	helpList = mGame.getStage().getInteractiveEntitiesAt(mGameObject.transform.position);
-			foreach(EntityInteractive helpEntity in helpList)
+			ArrayList	entities = mGame.getStage().getInteractiveEntitiesAt(mGameObject.transform.position);
+			foreach(EntityInteractive entity in entities)
 			{
-				if(this.getId() != helpEntity.getId() && helpEntity.getCollide() && helpEntity.getType() == entityType.Cubot)
+				if(this.getId() != entity.getId() && entity.getCollide() && entity.getType() == entityType.Cubot)
 				{
-					(helpEntity as EntityCubot).move(moveType.yUp);
+					(entity as EntityCubot).move(moveType.yUp);
 				}
 			}
 		}
@@ -87,11 +87,11 @@ public class EntityCubotPurple : EntityCubot
 				
 				// Move.
 				
-				// Help Vector3.
-				Vector3 help = Vector3.zero; // Check next.
-				Vector3 help2 = Vector3.zero; // Check last.
-				string	helpString = null; // Animation name next.
-				string	helpString2 = null; // Animation name last.
+				// Move vectors and animations.
+				Vector3 moveVector = Vector3.zero; // Check next.
+				Vector3 moveVectorSecond = Vector3.zero; // Check last.
+				string	nameAnimation = null; // Animation name next.
+				string	nameAnimationSecond = null; // Animation name last.
 				
 				// Check enumeration.
 				switch(mMove)
@@ -99,80 +99,80 @@ public class EntityCubotPurple : EntityCubot
 					case moveType.xUp:
 					{
 						mGameObject.transform.eulerAngles = new Vector3(mGameObject.transform.eulerAngles.x, 0, mGameObject.transform.eulerAngles.z);
-						help = new Vector3(-1, 0, 0);
-						help2 = new Vector3(-2, 0, 0);
-						helpString = "moveOne";
-						helpString2 = "moveTwo";
+						moveVector = new Vector3(-1, 0, 0);
+						moveVectorSecond = new Vector3(-2, 0, 0);
+						nameAnimation = "moveOne";
+						nameAnimationSecond = "moveTwo";
 						break;
 					}
 					case moveType.xDown:
 					{
 						mGameObject.transform.eulerAngles = new Vector3(mGameObject.transform.eulerAngles.x, 180, mGameObject.transform.eulerAngles.z);
-						help = new Vector3(1, 0, 0);
-						help2 = new Vector3(2, 0, 0);
-						helpString = "moveOne";
-						helpString2 = "moveTwo";
+						moveVector = new Vector3(1, 0, 0);
+						moveVectorSecond = new Vector3(2, 0, 0);
+						nameAnimation = "moveOne";
+						nameAnimationSecond = "moveTwo";
 						break;
 					}
 					case moveType.yDown:
 					{
-						help = new Vector3(0, -1, 0);
-						help2 = new Vector3(0, -1, 0);
-						helpString = "moveFallBack";
-						helpString2 = "moveFallBack";
+						moveVector = new Vector3(0, -1, 0);
+						moveVectorSecond = new Vector3(0, -1, 0);
+						nameAnimation = "moveFallBack";
+						nameAnimationSecond = "moveFallBack";
 						break;
 					}
 					case moveType.yDownElevator:
 					{
-						help = new Vector3(0, -1, 0);
-						help2 = new Vector3(0, -1, 0);
-						helpString = "moveDownBlock";
-						helpString2 = "moveDownBlock";
+						moveVector = new Vector3(0, -1, 0);
+						moveVectorSecond = new Vector3(0, -1, 0);
+						nameAnimation = "moveDownBlock";
+						nameAnimationSecond = "moveDownBlock";
 						break;
 					}
 					case moveType.zUp:
 					{
 						mGameObject.transform.eulerAngles = new Vector3(mGameObject.transform.eulerAngles.x, -90, mGameObject.transform.eulerAngles.z);
-						help = new Vector3(0, 0, -1);
-						help2 = new Vector3(0, 0, -2);
-						helpString = "moveOne";
-						helpString2 = "moveTwo";
+						moveVector = new Vector3(0, 0, -1);
+						moveVectorSecond = new Vector3(0, 0, -2);
+						nameAnimation = "moveOne";
+						nameAnimationSecond = "moveTwo";
 						break;
 					}
 					case moveType.zDown:
 					{
 						mGameObject.transform.eulerAngles = new Vector3(mGameObject.transform.eulerAngles.x, 90, mGameObject.transform.eulerAngles.z);
-						help = new Vector3(0, 0, 1);
-						help2 = new Vector3(0, 0, 2);
-						helpString = "moveOne";
-						helpString2 = "moveTwo";
+						moveVector = new Vector3(0, 0, 1);
+						moveVectorSecond = new Vector3(0, 0, 2);
+						nameAnimation = "moveOne";
+						nameAnimationSecond = "moveTwo";
 						break;
 					}
 				}
 				
-				Hashtable		canMoveAtHelp = canMoveAt(help, true);
+				Hashtable		results = canMoveAt(moveVector, true);
 				
 				// ["groundAt"]
-				if((bool)canMoveAtHelp["groundAt"] == true && (bool)canMoveAtHelp["collideAt"] == false && (bool)canMoveAtHelp["movingAt"] == false)
+				if((bool)results["groundAt"] == true && (bool)results["collideAt"] == false && (bool)results["movingAt"] == false)
 				{
 					// Move.
 					// Double.
-					Hashtable		canMoveAtHelp2 = canMoveAt(help2, false);
+					Hashtable		resultsSecond = canMoveAt(moveVectorSecond, false);
 					
 					// ["groundAt"] && ["importance"] == ["minImportance"]
-						if((bool)canMoveAtHelp2["groundAt"] == true && (bool)canMoveAtHelp2["collideAt"] == false && (bool)canMoveAtHelp2["movingAt"] == false && (object.Equals(canMoveAtHelp2["importance"], canMoveAtHelp2["minImportance"]) || (mMove == moveType.yUp || mMove == moveType.yDown)))
+						if((bool)resultsSecond["groundAt"] == true && (bool)resultsSecond["collideAt"] == false && (bool)resultsSecond["movingAt"] == false && (object.Equals(resultsSecond["importance"], resultsSecond["minImportance"]) || (mMove == moveType.yUp || mMove == moveType.yDown)))
 						{
 							// Case action.
-							if(help != help2)
+							if(moveVector != moveVectorSecond)
 							{
-								ArrayList	caseEntityList = mGame.getStage().getCaseEntitiesAt(getPosition() + help);
-								foreach(EntityInteractive helpCase in caseEntityList)
+								ArrayList	cases = mGame.getStage().getCaseEntitiesAt(getPosition() + moveVector);
+								foreach(EntityInteractive _case in cases)
 								{
-									if(helpCase.getType() == entityType.Case && helpCase.getSubtype() == entitySubtype.CaseBlock)
+									if(_case.getType() == entityType.Case && _case.getSubtype() == entitySubtype.CaseBlock)
 									{
-										if(helpCase.getColor() == colorType.None || mColor == helpCase.getColor()) 
+										if(_case.getColor() == colorType.None || mColor == _case.getColor()) 
 										{
-											(helpCase as EntityCaseBlock).activateBlock(0.25f);
+											(_case as EntityCaseBlock).activateBlock(0.25f);
 										}
 									}
 								}
@@ -181,10 +181,10 @@ public class EntityCubotPurple : EntityCubot
 							// Count.
 							mGame.setIncreaseNbrMove();
 							
-							mGameObject.transform.position += help2;
-							if(helpString2 != string.Empty) mGameObject.animation.Play(helpString2);
+							mGameObject.transform.position += moveVectorSecond;
+							if(nameAnimationSecond != string.Empty) mGameObject.animation.Play(nameAnimationSecond);
 							mAnimating = true;
-							mIsPlaced = (bool)canMoveAtHelp2["isPlacedAt"];
+							mIsPlaced = (bool)resultsSecond["isPlacedAt"];
 							
 							mMove = moveType.Wait;
 							stopMoving();
@@ -193,16 +193,16 @@ public class EntityCubotPurple : EntityCubot
 							mFall = -1;
 						}
 						// ["movingAt"] == false && ["importance"] == ["minImportance"] || (mMoveTry >= 8 &&["importance"] == ["minImportance"])
-						else if((bool)canMoveAtHelp2["movingAt"] == false && object.Equals(canMoveAtHelp2["importance"], canMoveAtHelp2["minImportance"]) || 
-								(mMoveTry >= 8 && object.Equals(canMoveAtHelp["importance"], canMoveAtHelp["minImportance"])))
+						else if((bool)resultsSecond["movingAt"] == false && object.Equals(resultsSecond["importance"], resultsSecond["minImportance"]) || 
+								(mMoveTry >= 8 && object.Equals(results["importance"], results["minImportance"])))
 						{
 							// Count.
 							mGame.setIncreaseNbrMove();
 							
-							mGameObject.transform.position += help;
-							if(helpString != string.Empty) mGameObject.animation.Play(helpString);
+							mGameObject.transform.position += moveVector;
+							if(nameAnimation != string.Empty) mGameObject.animation.Play(nameAnimation);
 							mAnimating = true;
-							mIsPlaced = (bool)canMoveAtHelp["isPlacedAt"];
+							mIsPlaced = (bool)results["isPlacedAt"];
 							
 							mMove = moveType.Wait;
 							stopMoving();
@@ -212,8 +212,8 @@ public class EntityCubotPurple : EntityCubot
 						}
 				}
 				// ["collideAt"] == true && ["movingAt"] == false || (mMoveTry >= 8 && ["importance"] == ["minImportance"])
-				else if( ((bool)canMoveAtHelp["collideAt"] == true && (bool)canMoveAtHelp["movingAt"] == false) || 
-						(mMoveTry >= 8 && object.Equals(canMoveAtHelp["importance"], canMoveAtHelp["minImportance"])) )
+				else if( ((bool)results["collideAt"] == true && (bool)results["movingAt"] == false) || 
+						(mMoveTry >= 8 && object.Equals(results["importance"], results["minImportance"])) )
 				{
 					mMove = moveType.Wait;
 					stopMoving();
@@ -222,7 +222,7 @@ public class EntityCubotPurple : EntityCubot
 					mFall = -1;
 				}
 				// Special push.
-				else if((bool)canMoveAtHelp["collideAt"] == true && mCollideWith != null && mCollideWith.getCollideWith() == this)
+				else if((bool)results["collideAt"] == true && mCollideWith != null && mCollideWith.getCollideWith() == this)
 				{
 					mMove = moveType.Wait;
 					stopMoving();
@@ -231,12 +231,12 @@ public class EntityCubotPurple : EntityCubot
 					mFall = -1;
 				}
 				// ["groundAt"] == false && ["collideAt"] == false && ["movingAt"] == false && mFall < 0 && ["importance"] == ["minImportance"]
-				else if((bool)canMoveAtHelp["groundAt"] == false && (bool)canMoveAtHelp["collideAt"] == false && (bool)canMoveAtHelp["movingAt"] == false && mFall < 0 && object.Equals(canMoveAtHelp["importance"], canMoveAtHelp["minImportance"]))
+				else if((bool)results["groundAt"] == false && (bool)results["collideAt"] == false && (bool)results["movingAt"] == false && mFall < 0 && object.Equals(results["importance"], results["minImportance"]))
 				{
 					// Count.
 					mGame.setIncreaseNbrMove();
 					
-					mGameObject.transform.position += help;
+					mGameObject.transform.position += moveVector;
 					mGameObject.animation.Play("moveFallOne");
 					mAnimating = true;
 					mIsPlaced = false;
@@ -249,7 +249,7 @@ public class EntityCubotPurple : EntityCubot
 				}
 				else if(mFall >= 0)
 				{
-					mGameObject.transform.position += help;
+					mGameObject.transform.position += moveVector;
 					mGameObject.animation.Play("moveFall");
 					mAnimating = true;
 					mIsPlaced = false;
