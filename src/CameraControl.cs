@@ -41,17 +41,17 @@ public class CameraControl : MonoBehaviour
 	{
 		if(notification.data != null)
 		{
-			ArrayList helpParams = (ArrayList)notification.data;
-			touchState helpTouchState = (touchState)helpParams[0];
-			Touch[] helpTouches = (Touch[])helpParams[1];
+			ArrayList data = (ArrayList)notification.data;
+			touchState state = (touchState)data[0];
+			Touch[] touches = (Touch[])data[1];
 			
 			// Pinch - 2fingers.
-			if(helpTouchState == touchState.PinchTwoFinger && game.getPanels().getLockTouchToPanel())
+			if(state == touchState.PinchTwoFinger && game.getPanels().getLockTouchToPanel())
 			{
 				Vector2 lastPositionForVector = saveLastVector;
-				if(lastPositionForVector == Vector2.zero) lastPositionForVector = helpTouches[1].position - helpTouches[0].position;
+				if(lastPositionForVector == Vector2.zero) lastPositionForVector = touches[1].position - touches[0].position;
 				
-				Vector2 currentPositionForVector = helpTouches[1].position - helpTouches[0].position;
+				Vector2 currentPositionForVector = touches[1].position - touches[0].position;
 				
 				if(saveLastVector != currentPositionForVector) saveLastVector = currentPositionForVector;
 				
@@ -64,12 +64,12 @@ public class CameraControl : MonoBehaviour
 			}
 
 			// Swipe two finger.
-			if(helpTouchState == touchState.SwipeTwoFinger && game.getPanels().getLockTouchToPanel())
+			if(state == touchState.SwipeTwoFinger && game.getPanels().getLockTouchToPanel())
 			{
 				Vector2 lastPositionForVector = saveLastPosition;
-				if(lastPositionForVector == Vector2.zero) lastPositionForVector = (helpTouches[0].position + helpTouches[1].position) / 2;
+				if(lastPositionForVector == Vector2.zero) lastPositionForVector = (touches[0].position + touches[1].position) / 2;
 				
-				Vector2 currentPositionForVector = (helpTouches[0].position + helpTouches[1].position) / 2;
+				Vector2 currentPositionForVector = (touches[0].position + touches[1].position) / 2;
 				
 				if(saveLastPosition != currentPositionForVector) saveLastPosition = currentPositionForVector;
 				

@@ -247,9 +247,9 @@ public class TouchControlsManager : MonoBehaviour
 					Vector2 newPosition = (fingerTouch[0].position + fingerTouch[1].position) / 2;
 					if (saveLastPosition != newPosition)
 						saveLastPosition = newPosition;
-					Vector2 oldVectorUnknown = oldVector / oldVector.magnitude;
-					Vector2 newVectorUnknown = newVector / newVector.magnitude;
-					float angle = Vector2.Dot(newVectorUnknown, oldVectorUnknown);
+					Vector2 oldVectorUnit = oldVector / oldVector.magnitude;
+					Vector2 newVectorUnit = newVector / newVector.magnitude;
+					float angle = Vector2.Dot(newVectorUnit, oldVectorUnit);
 					Vector2 directionVector = oldPosition - newPosition;
 					float shiftMove = directionVector.magnitude * swipeDelta;
 					float distanceChange = oldVector.magnitude - newVector.magnitude;

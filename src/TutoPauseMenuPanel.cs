@@ -35,9 +35,9 @@ public class TutoPauseMenuPanel : TutoPanel
 	{
 		if(notification.data!=null)
 		{
-			ArrayList noti = notification.data as ArrayList;
-			touchState type = (touchState) noti[0];
-			if(type == touchState.TapOneFinger)
+			ArrayList data = notification.data as ArrayList;
+			touchState state = (touchState) data[0];
+			if(state == touchState.TapOneFinger)
 			{
 				if(Time.time-firstTapTime <= 0.5f)
 				{

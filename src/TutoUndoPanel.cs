@@ -43,10 +43,10 @@ public class TutoUndoPanel : MonoBehaviour
 	public virtual void NotificationTouchState(Notification notification){
 		if(notification.data!=null)
 		{
-			ArrayList d = (ArrayList)notification.data;
+			ArrayList data = (ArrayList)notification.data;
 
-			touchState e = (touchState)d[0];
-			if(e==touchState.TapTwoFinger)
+			touchState state = (touchState)data[0];
+			if(state==touchState.TapTwoFinger)
 			{
 				if(!(Time.time - firstTapTime > 0.5f))//valeur temps mini pour detecter un double tap
 				{
