@@ -26,8 +26,6 @@ public class BlinkOutline : MonoBehaviour
 		newMats[oldMats.Length] = outlineMat;
 		
 		renderer.materials = newMats;
-		
-		return;
 	}
 	
 	// Update.
@@ -41,6 +39,5 @@ public class BlinkOutline : MonoBehaviour
 	
 		animPerCent = (Time.time - timeStart) / timeDuration;
 		outlineMat.SetFloat("_Alpha", (Mathf.Sin(animPerCent * 6.28f - 1.57f) + 0.5f) / 3);
-		return;
 	}
 }

@@ -29,8 +29,6 @@ public class CameraControl : MonoBehaviour
 		TouchControlsManager.DefaultTouchControlsManager().AddObserver(this);
 		saveLastVector = Vector2.zero;
 		saveLastPosition = Vector2.zero;
-		
-		return;
 	}
 	
 	// Update.
@@ -83,7 +81,6 @@ public class CameraControl : MonoBehaviour
 				CancelInvoke("saveReset");
 				Invoke("saveReset", 0.1f);
 			}
-			return;
 		}
 	}
 
@@ -93,7 +90,6 @@ public class CameraControl : MonoBehaviour
 		cameraObject.transform.localScale += new Vector3(_value, _value, _value);
 		if(cameraObject.transform.localScale.x <= 0.75f) { cameraObject.transform.localScale = new Vector3(0.75f, 0.75f, 0.75f); return; }
 		if(cameraObject.transform.localScale.x >= 2f) { cameraObject.transform.localScale = new Vector3(2f, 2f, 2f); return; }
-		return;
 	}
 	
 	// Rotation camera.
@@ -110,8 +106,6 @@ public class CameraControl : MonoBehaviour
 		
 		// X.
 		cameraObject.transform.localEulerAngles = new Vector3(cameraObject.transform.localEulerAngles.x, cameraObject.transform.localEulerAngles.y + _xValue, cameraObject.transform.localEulerAngles.z);
-		
-		return;
 	}
 	
 	// Save reset.
@@ -119,6 +113,5 @@ public class CameraControl : MonoBehaviour
 	{
 		saveLastVector = Vector2.zero;
 		saveLastPosition = Vector2.zero;
-		return;
 	}
 }

@@ -109,21 +109,18 @@ public class EntityObject : MonoBehaviour
 		}
 		stage = GameObject.Find("Stage").GetComponent("Stage") as Stage;
 		stage.addEntity(entity);
-		return;
 	}
 	
 	// Start.
 	public virtual void Start()
 	{
 		entity.start();
-		return;
 	}
 	
 	// Update.
 	public virtual void Update()
 	{
 		entity.update();
-		return;
 	}
 	
 	// Get entity.
@@ -134,6 +131,5 @@ public class EntityObject : MonoBehaviour
 	{
 		stage.removeEntity(_entity);
 		Destroy(this.gameObject);
-		return;
 	}
 }
