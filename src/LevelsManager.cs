@@ -44,8 +44,7 @@ public class LevelsManager : MonoBehaviour{
  	/*Get all level into group*/
  	public virtual Level[] getLevelsInGroup (int _groupNum)
  	{
- 		Level[] returnLevelArray = null;
- 		returnLevelArray = new Level[8];
+ 		Level[] returnLevelArray = new Level[8];
  		int nbrInGroup = 0;
  		foreach (Level level in levelArray)
  		{
@@ -138,23 +137,20 @@ public class LevelsManager : MonoBehaviour{
  	/*Get level*/
  	public virtual Level getLevel (int _levelNum)
 	{
-    	Level returnLevel = null;
 		foreach (Level level in levelArray)
 		{
 			if (level.getNum() == _levelNum)
 			{
-				returnLevel = level;
-				return returnLevel;
+				return level;
 			}
 		}
-		returnLevel = new Level("error", 0, "error", "", 0, false, new moveType[]{});
-		return returnLevel;
+		return new Level("error", 0, "error", "", 0, false, new moveType[]{});
 	}
 	
 	/*Set the last episode as open*/
 	public virtual void setOpenEpisode (int _value)
 	{
-		PlayerPrefs.SetInt("OpenEpisode", (int)_value);
+		PlayerPrefs.SetInt("OpenEpisode", _value);
 		PlayerPrefs.Save();
 	}
 	
@@ -309,7 +305,7 @@ public class LevelsManager : MonoBehaviour{
 		foreach(string item in levelGroupArray)
 		{			
 			currentGroup++;
-			int finishLevels = (int)this.getCountLevelsFinishedInGroup(currentGroup);
+			int finishLevels = this.getCountLevelsFinishedInGroup(currentGroup);
 			if (finishLevels >= 6 && currentGroup+1 <= levelGroupArray.Length && this.setUnlockGroup(currentGroup+1))
 				nextGroup = currentGroup+1;
 			if (finishLevels == 8)
@@ -318,17 +314,16 @@ public class LevelsManager : MonoBehaviour{
                 if (steamWorksManager != null)
                 {
                     String nameAchiv = string.Empty;
-                    int raison = currentGroup;
-                    if (raison == 1) nameAchiv = "EPISODE_01_COMPLETED";
-                    else if (raison == 2) nameAchiv = "EPISODE_02_COMPLETED";
-                    else if (raison == 3) nameAchiv = "EPISODE_03_COMPLETED";
-                    else if (raison == 4) nameAchiv = "EPISODE_04_COMPLETED";
-                    else if (raison == 5) nameAchiv = "EPISODE_05_COMPLETED";
-                    else if (raison == 6) nameAchiv = "EPISODE_06_COMPLETED";
-                    else if (raison == 7) nameAchiv = "EPISODE_07_COMPLETED";
-                    else if (raison == 8) nameAchiv = "EPISODE_08_COMPLETED";
-                    else if (raison == 9) nameAchiv = "EPISODE_09_COMPLETED";
-                    else if (raison == 10) nameAchiv = "EPISODE_10_COMPLETED";
+                    if (currentGroup == 1) nameAchiv = "EPISODE_01_COMPLETED";
+                    else if (currentGroup == 2) nameAchiv = "EPISODE_02_COMPLETED";
+                    else if (currentGroup == 3) nameAchiv = "EPISODE_03_COMPLETED";
+                    else if (currentGroup == 4) nameAchiv = "EPISODE_04_COMPLETED";
+                    else if (currentGroup == 5) nameAchiv = "EPISODE_05_COMPLETED";
+                    else if (currentGroup == 6) nameAchiv = "EPISODE_06_COMPLETED";
+                    else if (currentGroup == 7) nameAchiv = "EPISODE_07_COMPLETED";
+                    else if (currentGroup == 8) nameAchiv = "EPISODE_08_COMPLETED";
+                    else if (currentGroup == 9) nameAchiv = "EPISODE_09_COMPLETED";
+                    else if (currentGroup == 10) nameAchiv = "EPISODE_10_COMPLETED";
                     steamWorksManager.SendMessage("UnlockAchievement", nameAchiv);
                 }
 			}
@@ -359,8 +354,8 @@ public class LevelsManager : MonoBehaviour{
 	/*Get the last unlock level in an unlock group*/
 	public virtual int lastUnlocked()
 	{
-		int lastLevel = new int();
-		for(int i = (int)levelGroupArray.Length-1; i >= 0; i--)
+		int lastLevel = 0;
+		for(int i = levelGroupArray.Length-1; i >= 0; i--)
 			if (this.getIsUnlockGroup(i+1))
 			{
 				Level[] lvls = this.getLevelsInGroup(i+1);
@@ -378,8 +373,8 @@ public class LevelsManager : MonoBehaviour{
 	/*Get the last unlock group*/
 	public virtual int lastUnlockedGroup()
 	{
-		int lastGroup = new int();
-		for(int i = (int)levelGroupArray.Length; i > 0; i--)
+		int lastGroup = 0;
+		for(int i = levelGroupArray.Length; i > 0; i--)
 			if (getIsUnlockGroup(i))
 			{
 				lastGroup = i;

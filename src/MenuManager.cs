@@ -32,8 +32,7 @@ public class MenuManager : MonoBehaviour
 
     public virtual menuType getMenu()
     {
-        menuType result;
-        result= mMenu;
+        menuType result = mMenu;
         mMenu = menuType.MainMenu;
         return result;
     }
